@@ -119,8 +119,8 @@ public class AI : MonoBehaviour
         if (d >= stopDistance || !canSee) {
             transform.Translate(0, 0, speed);
         }
-        // Inside stopDistance while seeing the player, the backward step cancels the forward one
-        // (or reverses it when d equals stopDistance exactly).
+        // Inside stopDistance while seeing the player it steps back, so it keeps stopDistance; at
+        // exactly stopDistance the two steps cancel.
         if (((d <= stopDistance) && (canSee == player))) {
             transform.Translate(0, 0, -speed);
         }
