@@ -150,7 +150,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (ReferenceEquals(a.go, b.go) || !a.Touches(b) || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (ReferenceEquals(a.go, b.go) || !a.Touches(b))
+                        continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)))
                         continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     Tell(a, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision { collider = b });
