@@ -102,20 +102,32 @@ public static class Level
         Make("wall", "Untagged", new Vector3(4, 0, 8), typeof(BoxCollider)).GetComponent<Collider>().size = new Vector3(2, 3, 2);
     }
 
+    // This process as the server, with "damagetexture" holding sighted.
+    public static void Server()
+    {
+        Host.Peer(true, 0);
+        Make("damagetexture", "Untagged", Vector3.zero, typeof(sighted));
+    }
+
+    // A bemp bullet prefab: a trigger, so bemp's OnTriggerEnter takes the health.
+    public static Transform Shot()
+    {
+        Transform shot = Bullet("be", typeof(bemp));
+        shot.GetComponent<Collider>().isTrigger = true;
+        return shot;
+    }
+
     // Run as the server: antifreeze spawns the walking player, a network enemy shoots bemp bullets.
     public static void Multiplayer()
     {
-        Host.Peer(true, 0);
+        Server();
         Make("floor", "Untagged", new Vector3(0, -0.5f, 0), typeof(BoxCollider)).GetComponent<Collider>().size = new Vector3(60, 1, 60);
-        Make("damagetexture", "Untagged", Vector3.zero, typeof(sighted));
         GameObject player = Make("player", "Player", Vector3.zero, typeof(CharacterController), typeof(NetworkView), typeof(FPSWalkermp), typeof(playerHealthmp));
         player.GetComponent<Collider>().size = new Vector3(1, 2, 1);
         antifreeze spawner = (antifreeze)Make("antifreeze", "Untagged", new Vector3(0, 1, 0), typeof(antifreeze)).GetComponent(typeof(antifreeze));
         spawner.player = Host.Prefab(player);
         spawner.cam = Host.Prefab(Make("cam", "MainCamera", Vector3.zero, typeof(Camera)));
-        Transform shot = Bullet("be", typeof(bemp));
-        shot.GetComponent<Collider>().isTrigger = true;
-        Transform enemy = Enemy(true, shot, new Vector3(0, 1, 18), new Vector3(0, 1, 10));
+        Transform enemy = Enemy(true, Shot(), new Vector3(0, 1, 18), new Vector3(0, 1, 10));
         Network.Instantiate(enemy, new Vector3(0, 1, 18), Quaternion.identity, 0);
         Host.Axis("Horizontal", 0.2f);
     }

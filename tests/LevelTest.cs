@@ -41,12 +41,6 @@ public abstract class LevelTest
         return p;
     }
 
-    protected static void Server()
-    {
-        Host.Peer(true, 0);
-        Level.Make("damagetexture", "Untagged", Vector3.zero, typeof(sighted));
-    }
-
     protected static int Pods => GameObject.Find("damagetexture").GetComponent<sighted>().pods;
 
     protected static Vector3[] Trail(Component enemy, params Vector3[] set)

@@ -6,7 +6,7 @@ public class MultiplayerTests : LevelTest
     [Fact]
     public void Server_enemy_targets_a_heard_player_tells_its_peer_and_shoots()
     {
-        Server();
+        Level.Server();
         GameObject player = Peer(Vector3.zero);
         AImp ai = Enemy<AImp>(new Vector3(0, 0, 6), new Vector3(0, 0, 20));
         Host.Step();
@@ -26,7 +26,7 @@ public class MultiplayerTests : LevelTest
         Host.Step(60);
         Assert.Equal((new Vector3(0, 0, 6), 0), (ai.transform.position, Pods));
         Host.Reset();
-        Server();
+        Level.Server();
         Peer(new Vector3(0, 0, -2), 1);
         GameObject near = Peer(new Vector3(0, 0, 2), 0);
         ai = Enemy<AImp>(new Vector3(0, 0, 6), new Vector3(0, 0, 20));
@@ -40,7 +40,7 @@ public class MultiplayerTests : LevelTest
     [Fact]
     public void Server_enemy_takes_damage_syncs_its_state_and_drops_a_player_who_leaves()
     {
-        Server();
+        Level.Server();
         GameObject player = Peer(Vector3.zero, 1);
         AImp ai = Enemy<AImp>(new Vector3(0, 0, 6), new Vector3(0, 0, 20));
         AImp copy = Enemy<AImp>(new Vector3(9, 9, 9), new Vector3(0, 0, 20));
@@ -59,7 +59,7 @@ public class MultiplayerTests : LevelTest
     [Fact]
     public void Server_enemy_killed_by_hits_comes_back_after_t_seconds_with_its_patrol()
     {
-        Server();
+        Level.Server();
         Peer(Vector3.zero);
         Vector3 start = new Vector3(0, 0, 6);
         Vector3[] path = { new Vector3(0, 0, 20), new Vector3(0, 0, -20) };
@@ -90,7 +90,7 @@ public class MultiplayerTests : LevelTest
         Host.Step();
         Assert.Equal(new[] { a, c }, Trail(ai));
         Host.Reset();
-        Server();
+        Level.Server();
         Wall();
         AImp aimp = Enemy<AImp>(Vector3.zero, new Vector3(0, 0, 20));
         Trail(aimp, new Vector3(1, 0, 8), blocked, c);
@@ -122,9 +122,7 @@ public class MultiplayerTests : LevelTest
     public void Enemy_bullet_takes_one_health_from_the_player_it_enters()
     {
         GameObject player = Peer(Vector3.zero);
-        Transform shot = Level.Bullet("be", typeof(bemp));
-        shot.GetComponent<Collider>().isTrigger = true;
-        Object.Instantiate(shot, Vector3.zero, Quaternion.identity);
+        Object.Instantiate(Level.Shot(), Vector3.zero, Quaternion.identity);
         Host.Step();
         Assert.Equal(9, player.GetComponent<playerHealthmp>().health);
     }
