@@ -126,6 +126,7 @@ public class AI : MonoBehaviour
         }
         if ((health <= 0)) {
             destroyobj();
+            return;
         }
         if ((Physics.Linecast(transform.position, playerobj.position) == false)) {
             // Heard within hearing range regardless of facing; otherwise seen within sightRange
@@ -189,7 +190,9 @@ public class AI : MonoBehaviour
         // Guards against dying twice, which would decrement pods again.
         if (hasExploded == false) {
             hasExploded = true;
-            ((sighted) dobj.GetComponent(typeof(sighted))).pods = (((sighted) dobj.GetComponent(typeof(sighted))).pods - 1);
+            // Only an enemy that sees the player holds one of the pods.
+            if (canSee == true)
+                ((sighted) dobj.GetComponent(typeof(sighted))).pods = (((sighted) dobj.GetComponent(typeof(sighted))).pods - 1);
             // Ordinary enemies leave a respawner carrying their patrol data; a boss loads the next
             // level instead.
             if (boss == false) {

@@ -229,8 +229,8 @@ public class AImp : MonoBehaviour
 				//set d to the distance between the object and the player
 				d = Vector3.Distance (transform.position, playerobj.position);
 				
-				//if ptargeted = true
-				if (ptargeted == true) {
+				//if ptargeted = true and the player is the ptarget, so the chase moves once per step
+				if (ptargeted == true && playerobj == ptarget) {
 					//set Td to the distance from the object and the ptarget
 					td = Vector3.Distance (transform.position, ptarget.position);
 					//set velocity for the rigidbody to 0
@@ -246,9 +246,12 @@ public class AImp : MonoBehaviour
 				}
 			
 				//if health is less or eqaul to 0
-				if (health <= 0)
+				if (health <= 0) {
 					//call destroyobj buffered in all
 					GetComponent<NetworkView>().RPC ("destroyobj", RPCMode.AllBuffered);                      
+					//stop here, as the object is destroyed
+					return;
+				}
 			
 				//if nothing is between the object and the player
 				if (!Physics.Linecast (transform.position, playerobj.position)) {
@@ -312,8 +315,8 @@ public class AImp : MonoBehaviour
 	//run if object collides with something
 	public void  OnCollisionEnter (Collision collisionInfo)
 	{
-		//if the collider of the thing it collides with has tag.bp
-		if (collisionInfo.collider.CompareTag ("bp"))
+		//if server and the collider of the thing it collides with has tag.bp
+		if (Network.isServer && collisionInfo.collider.CompareTag ("bp"))
 			//call takedamage in all
 			GetComponent<NetworkView>().RPC ("takedamage", RPCMode.All);
 	}
@@ -364,15 +367,15 @@ public class AImp : MonoBehaviour
 	public void  destroyobj ()
 	{
 		// Only the server destroys the object; clients receive the buffered call but do nothing.
-		// hasExploded matters because the call is sent for every player checked while health is at
-		// or below 0.
+		// hasExploded guards against a second call before the object is gone.
 		if (Network.isServer) {
 			//check if it has exploded has it equals false
 			if (!hasExploded) {
 				//set hasExploded to true
 				hasExploded = true;
-				//subtract 1 from the pods variable contained on the damagetexture
-				((sighted)dobj.GetComponent (typeof(sighted))).pods = ((sighted)dobj.GetComponent (typeof(sighted))).pods - 1;
+				//if ptargeted, call removes in all so the targeted player's pods drop
+				if (ptargeted == true)
+					GetComponent<NetworkView>().RPC ("removes", RPCMode.All, ptarget.GetComponent<NetworkView>().owner);
 				//if it is not be the boss then
 				if (boss == false) {
 					//instantiate a copy of the explosion at the position of the object

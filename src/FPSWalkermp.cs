@@ -38,6 +38,10 @@ public class FPSWalkermp : MonoBehaviour {
 	        moveDirection.x *= speed;
 	        moveDirection.z *= speed;
 	       
+	        //Stops falling while on the ground
+	        if (grounded)
+	            moveDirection.y = 0;
+	       
 	         //Jumps from button push.
 	        if (grounded && Input.GetButton("Jump")) 
 	        {

@@ -23,8 +23,9 @@ public class MultiplayerTests : LevelTest
         Level.Make("damagetexture", "Untagged", Vector3.zero, typeof(sighted));
         Peer(Vector3.zero, 1);
         AImp ai = Enemy<AImp>(new Vector3(0, 0, 6), new Vector3(0, 0, 20));
+        Hit(ai);
         Host.Step(60);
-        Assert.Equal((new Vector3(0, 0, 6), 0), (ai.transform.position, Pods));
+        Assert.Equal((new Vector3(0, 0, 6), 0, 5f), (ai.transform.position, Pods, ai.health));
         Host.Reset();
         Level.Server();
         Peer(new Vector3(0, 0, -2), 1);
@@ -32,9 +33,14 @@ public class MultiplayerTests : LevelTest
         ai = Enemy<AImp>(new Vector3(0, 0, 6), new Vector3(0, 0, 20));
         Host.Step();
         Assert.Equal((near.transform.position, 1), (ai.target, Pods));
+        Vector3 at = ai.transform.position;
+        Host.Step();
+        Assert.Equal(ai.speed, Vector3.Distance(at, ai.transform.position), 4);
         near.transform.position = new Vector3(0, 0, -1000);
         Host.Step();
         Assert.Equal((new Vector3(0, 0, -2), 0), (ai.target, Pods));
+        Shoot(ai, 5);
+        Assert.Equal(0, Pods);
     }
 
     [Fact]
@@ -152,6 +158,12 @@ public class MultiplayerTests : LevelTest
         Assert.False(copy.GetComponent<FPSWalkermp>().enabled);
         Host.Sync(walker.GetComponent<FPSWalkermp>(), copy.GetComponent<FPSWalkermp>());
         Assert.Equal((walker.transform.position, walker.transform.rotation), (copy.transform.position, copy.transform.rotation));
+        Host.Button("Jump", false);
+        while (walker.transform.position.x < 11)
+            Host.Step();
+        y = walker.transform.position.y;
+        Host.Step();
+        Assert.True(y - walker.transform.position.y < 0.1f);
     }
 
     [Fact]

@@ -96,6 +96,7 @@ public class SinglePlayerTests : LevelTest
         Assert.Equal((4f, 0.9375f, 0.75f, 0.75f), (ai.health, tint.r, tint.g, tint.b));
         Shoot(ai, 4);
         Assert.True(ai == null);
+        Assert.Equal(0, Pods);
         var back = (bringback)GameObject.Find("explosion").GetComponent(typeof(bringback));
         Assert.Equal((path, start, 1), (back.path, back.bringbackposition, back.key));
     }
