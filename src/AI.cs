@@ -47,7 +47,6 @@ public class AI : MonoBehaviour
     }
     public virtual void FixedUpdate() {
         
-        bool player = true;
         Vector3 Direction = playerobj.position - transform.position;
         float Angle = Vector3.Dot(Direction, transform.forward);
         // Within one unit of the current target counts as arrived; key only advances when the
@@ -121,7 +120,7 @@ public class AI : MonoBehaviour
         }
         // Inside stopDistance while seeing the player it steps back, so it keeps stopDistance; at
         // exactly stopDistance the two steps cancel.
-        if (((d <= stopDistance) && (canSee == player))) {
+        if (((d <= stopDistance) && (canSee == true))) {
             transform.Translate(0, 0, -speed);
         }
         if ((health <= 0)) {
@@ -146,14 +145,14 @@ public class AI : MonoBehaviour
                     }
                 }
                 canSee = true;
-                if (((lastFire + delay < Time.time) && (canshoot == player))) {
+                if (((lastFire + delay < Time.time) && (canshoot == true))) {
                     shoot();
                 }
                 // Returning here skips the decrement below while the player stays in view.
                 return;
             }
         }
-        if ((canSee == player)) {
+        if ((canSee == true)) {
             ((sighted) dobj.GetComponent(typeof(sighted))).pods = (((sighted) dobj.GetComponent(typeof(sighted))).pods - 1);
         }
         canSee = false;
