@@ -181,7 +181,7 @@ public class AI : MonoBehaviour
     }
     
     public virtual void shoot() {
-        Transform bullet1 = ((Transform) Object.Instantiate(bullet, gun.position, transform.rotation));
+        Object.Instantiate(bullet, gun.position, transform.rotation);
         lastFire = Time.time;
     }
     

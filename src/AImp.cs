@@ -356,7 +356,7 @@ public class AImp : MonoBehaviour
 	public void  shoot ()
 	{
 		//instantiate a copy of bullet at the guns position and rotation of the object
-		Transform spawnbullet = (Transform)Network.Instantiate (this.bullet, gun.position, transform.rotation, 0);
+		Network.Instantiate (this.bullet, gun.position, transform.rotation, 0);
 		//set lastFire to the current time
 		lastFire = Time.time;
 	}

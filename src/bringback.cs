@@ -19,7 +19,7 @@ public class bringback : MonoBehaviour
         int numberofballs = (Random.Range(mino, maxo));
         for (int i = 0; (i < numberofballs); i++)
         {
-            Transform hball = ((Transform) Object.Instantiate(health, (transform.position + new Vector3((Random.Range(-1F, 1F)), (Random.Range(-1F, 1F)), (Random.Range(-1F, 1F)))), Quaternion.identity));
+            Object.Instantiate(health, (transform.position + new Vector3((Random.Range(-1F, 1F)), (Random.Range(-1F, 1F)), (Random.Range(-1F, 1F)))), Quaternion.identity);
         }
         yield return new WaitForSeconds(t);
         Transform obj = ((Transform) Object.Instantiate(this.obj, bringbackposition, Quaternion.identity));
