@@ -48,7 +48,7 @@ public class AI : MonoBehaviour
     public virtual void FixedUpdate() {
         
         Vector3 Direction = playerobj.position - transform.position;
-        float Angle = Vector3.Dot(Direction, transform.forward);
+        float dot = Vector3.Dot(Direction, transform.forward);
         // Within one unit of the current target counts as arrived; key only advances when the
         // target was the patrol waypoint, not a detour point.
         if (Vector3.Distance(transform.position, target) < 1) {
@@ -131,7 +131,7 @@ public class AI : MonoBehaviour
             // Heard within hearing range regardless of facing; otherwise seen within sightRange
             // with a chance that grows with the dot product toward the player, and only if the
             // vertical gap is at most 20.
-            if (((d <= hearing) || ((d <= sightRange) && ((Random.value < Angle) && (Mathf.Sqrt(Mathf.Pow((target.y - playerobj.position.y), 2)) <= 20))))) {
+            if (((d <= hearing) || ((d <= sightRange) && ((Random.value < dot) && (Mathf.Sqrt(Mathf.Pow((target.y - playerobj.position.y), 2)) <= 20))))) {
                 target = playerobj.position;
                 // Only the first frame of sighting increments the shared counter, so each enemy
                 // contributes at most one to pods.

@@ -328,27 +328,27 @@ public class AImp : MonoBehaviour
 	{
 		//subtract 1 from health variable
 		health = (health - 1);
-		//set gg to 0.75 plus 0.25 in respects to the health
-		float gg = 0.75F + 0.25F * ((health - 1) / mhealth);
+		//set col to 0.75 plus 0.25 in respects to the health
+		float col = 0.75F + 0.25F * ((health - 1) / mhealth);
 		//set colorref to the objects color
 		Color colorref = gameObject.GetComponent<Renderer>().material.color;
-		//set red value of the object's color to gg
-		colorref.r = gg;
+		//set red value of the object's color to col
+		colorref.r = col;
 		// Color is a struct, so each channel change is assigned back to the material.
 		gameObject.GetComponent<Renderer>().material.color = colorref;
-		//set gg in respects to health 
-		gg = (health - 1) / mhealth;
+		//set col in respects to health 
+		col = (health - 1) / mhealth;
 		//set colorref to the objects color
 		colorref = gameObject.GetComponent<Renderer>().material.color;
-		//set green value of the object's color to gg
-		colorref.g = gg;
+		//set green value of the object's color to col
+		colorref.g = col;
 		gameObject.GetComponent<Renderer>().material.color = colorref;
-		//set gg in respects to health 
-		gg = (health - 1) / mhealth;
+		//set col in respects to health 
+		col = (health - 1) / mhealth;
 		//set colorref to the objects color
 		colorref = gameObject.GetComponent<Renderer>().material.color;
-		//set blue value of the object's color to gg
-		colorref.b = gg;
+		//set blue value of the object's color to col
+		colorref.b = col;
 		gameObject.GetComponent<Renderer>().material.color = colorref;
 	}
 	
