@@ -15,7 +15,7 @@ public class AI : MonoBehaviour
     public Vector3 [] path;
     private Vector3[] returnPath;
     public int key = 0;
-    public Vector3 target = new Vector3(0, 0, 0);
+    public Vector3 target = Vector3.zero;
     private bool hasExploded = false;
     private Vector3 startPosition;
     public Transform bullet;
@@ -114,7 +114,7 @@ public class AI : MonoBehaviour
         d = Vector3.Distance(transform.position, playerobj.position);
         // Velocity is zeroed each step so physics pushes never accumulate; movement comes only
         // from Translate.
-        GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+        GetComponent<Rigidbody>().velocity = Vector3.zero;
         if (d >= stopDistance || !canSee) {
             transform.Translate(0, 0, speed);
         }

@@ -57,7 +57,7 @@ public class AImp : MonoBehaviour
 	//declare array variables
 	Array rparr = new Array (typeof(Vector3));
 	//declare vector3 variables
-	public Vector3 target = new Vector3(0,0,0);
+	public Vector3 target = Vector3.zero;
 	//declare boolean variables
 	bool hasExploded = false;
 	bool ptargeted = false;
@@ -234,7 +234,7 @@ public class AImp : MonoBehaviour
 					//set Td to the distance from the object and the ptarget
 					td = Vector3.Distance (transform.position, ptarget.position);
 					//set velocity for the rigidbody to 0
-					GetComponent<Rigidbody>().velocity = new Vector3 (0, 0, 0);
+					GetComponent<Rigidbody>().velocity = Vector3.zero;
 					//if Td is bigger than the stopDistance variable then translate
 					if (td >= stopDistance)
 						//Move the object forward
