@@ -27,7 +27,7 @@ public class bringbackmp : bringback
 		//set the enemy's key to key
 		((AImp)newobj.GetComponent (typeof(AImp))).key = key;
 		//set the enemy's startkey to key
-		((AImp)newobj.GetComponent (typeof(AImp))).startkey = 0;
+		((AImp)newobj.GetComponent (typeof(AImp))).startkey = key;
 		//destroy the explosion
 		Destroy (gameObject);
 	}
